@@ -121,12 +121,12 @@ namespace MyLogger
 						case "Trace":
 							// loggerFileName must be set before the first message of this type is
 							// queued. The file path is fixed once the appender is created.
-							traceFileAppender = CreateAppender(AppDomain.CurrentDomain.BaseDirectory + "\\" + loggerFileName + "_Trace.txt", LOG_TRACE);
+							traceFileAppender = CreateAppender(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, loggerFileName + "_Trace.txt"), LOG_TRACE);
 							CreateLogger(traceFileAppender, LOG_TRACE);
 							traceLog = LogManager.GetLogger(LOG_TRACE);
 							break;
 						case "Error":
-							errorFileAppender = CreateAppender(AppDomain.CurrentDomain.BaseDirectory + "\\" + loggerFileName + "_Error.txt", LOG_ERROR);
+							errorFileAppender = CreateAppender(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, loggerFileName + "_Error.txt"), LOG_ERROR);
 							CreateLogger(errorFileAppender, LOG_ERROR);
 							errorLog = LogManager.GetLogger(LOG_ERROR);
 							break;
@@ -243,9 +243,12 @@ namespace MyLogger
 		/// <summary>
 		/// Closing writes the layout footer. Messages queued afterwards are not written to these
 		/// appenders.
+		/// Waking the logging thread with IsPolling cleared lets it leave its loop and end.
 		/// </summary>
 		public static void ShutDownLogger()
 		{
+			IsPolling=false;
+			threadSycnResetEvent.Set();
 			if(traceFileAppender!=null)
 				traceFileAppender.Close();
 			if(errorFileAppender!=null)
