@@ -151,12 +151,12 @@ namespace MyLogger
 		/// </summary>
 		private static void StartLogger()
 		{
-			// Any exception here, such as a missing delimiter, ends the thread for good. Messages
-			// queued after that are never written.
-			try
+			// An exception drops only the pass it comes in, such as the Dequeue on an empty queue
+			// after ShutDownLogger; the loop goes on while IsPolling is set.
+			string curMessage=null;
+			do
 			{
-				string curMessage=null;
-				do
+				try
 				{
 					if(threadSafemessageQueue.Count==0)
 						threadSycnResetEvent.WaitOne();
@@ -186,11 +186,11 @@ namespace MyLogger
 					}
 
 
-				}while(IsPolling);
-			}
-			catch
-			{
-			}
+				}
+				catch
+				{
+				}
+			}while(IsPolling);
 		}
 
 		/// <summary>
