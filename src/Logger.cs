@@ -24,8 +24,8 @@ namespace MyLogger
 		/// The synchronized wrapper lets LogMessage enqueue from any thread while the logging
 		/// thread dequeues.
 		/// </summary>
-		private static Queue threadSafemessageQueue=Queue.Synchronized(messageQueue);
-		private static ManualResetEvent threadSycnResetEvent=new ManualResetEvent(false);
+		private static Queue threadSafeMessageQueue=Queue.Synchronized(messageQueue);
+		private static ManualResetEvent threadSyncResetEvent=new ManualResetEvent(false);
 		private static bool IsPolling=true;
 		/// <summary>
 		/// Char 18 joins message and destination into one queued string, so the queue holds plain
@@ -52,11 +52,11 @@ namespace MyLogger
 		
 		#region "Private Methods"
 
-		private static void LogEntry(ILog log,LogSettings LogSetng , string Msg)
+		private static void LogEntry(ILog log,LogSettings logSetting , string Msg)
 		{
 			try
 			{
-				switch (LogSetng)
+				switch (logSetting)
 				{
 					case LogSettings.Debug:
 						if (log.IsDebugEnabled)
@@ -97,8 +97,8 @@ namespace MyLogger
 		{
 			//Combine message with the log destination and enqueue the message.
 			string curMessage=message+loggerDelimiter+logDestination;
-			threadSafemessageQueue.Enqueue(curMessage);
-			threadSycnResetEvent.Set();
+			threadSafeMessageQueue.Enqueue(curMessage);
+			threadSyncResetEvent.Set();
 		}
 
 
@@ -158,15 +158,15 @@ namespace MyLogger
 			{
 				try
 				{
-					if(threadSafemessageQueue.Count==0)
-						threadSycnResetEvent.WaitOne();
+					if(threadSafeMessageQueue.Count==0)
+						threadSyncResetEvent.WaitOne();
 					
 					// Reset runs after the wait and before the dequeue, so a Set from LogMessage
 					// that lands after this point still wakes the next WaitOne. A message queued
 					// between WaitOne returning and this Reset is still picked up, because the
 					// next pass sees a non-zero Count and skips the wait.
-					threadSycnResetEvent.Reset();
-					curMessage=threadSafemessageQueue.Dequeue().ToString();
+					threadSyncResetEvent.Reset();
+					curMessage=threadSafeMessageQueue.Dequeue().ToString();
 					// Split relies on the message text not containing char 18, since the
 					// destination is read from index 1. A message holding that char sends its
 					// later text to the wrong destination or to none.
@@ -224,10 +224,10 @@ namespace MyLogger
 		private static void CreateLogger(FileAppender fileAppender,string loggerName)
 		{
 			// Setting Configured marks the repository as usable without any XML configuration.
-			Hierarchy hirarchy=(Hierarchy)LogManager.GetRepository();
-			log4net.Repository.Hierarchy.Logger log= (log4net.Repository.Hierarchy.Logger)hirarchy.GetLogger(loggerName);
+			Hierarchy hierarchy=(Hierarchy)LogManager.GetRepository();
+			log4net.Repository.Hierarchy.Logger log= (log4net.Repository.Hierarchy.Logger)hierarchy.GetLogger(loggerName);
 			log.AddAppender(fileAppender);
-			hirarchy.Configured=true;
+			hierarchy.Configured=true;
 		}
 		
 		
@@ -248,7 +248,7 @@ namespace MyLogger
 		public static void ShutDownLogger()
 		{
 			IsPolling=false;
-			threadSycnResetEvent.Set();
+			threadSyncResetEvent.Set();
 			if(traceFileAppender!=null)
 				traceFileAppender.Close();
 			if(errorFileAppender!=null)
