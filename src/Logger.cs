@@ -233,8 +233,7 @@ namespace MyLogger
 		
 		private static string GetDateString()
 		{
-			string date=String.Empty;
-			date=DateTime.Today.Day.ToString()+"_";
+			string date=DateTime.Today.Day.ToString()+"_";
 			date=date+DateTime.Today.Month+"_";
 			date=date+DateTime.Today.Year.ToString();
 			return date;
